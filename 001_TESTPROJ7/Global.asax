@@ -1,0 +1,1 @@
+<%@ Application Inherits="TESTPROJ7.MvcApplication" Language="C#" %>

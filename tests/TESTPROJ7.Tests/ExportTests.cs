@@ -1,0 +1,66 @@
+using System.IO;
+using System.Text;
+using NPOI.HSSF.UserModel;
+using Xunit;
+
+namespace TESTPROJ7.Tests
+{
+    /// <summary>
+    /// The XLS and PDF downloads over HTTP, as the grid's export form posts them.
+    /// </summary>
+    public class ExportTests
+    {
+        static void AssertExports(string entity, string filterField, string filterValue, string[] headers, string[] expectedFirstColumn)
+        {
+            var xls = Http.Post(entity + "/" + entity + "XLS", filterField, filterValue,
+                "SortBy2", "SecondCol", "SortAscendingDescending2", "ASC", "PageSize2", "10", "download_token_value", "7");
+            Assert.Equal("application/vnd.ms-excel", xls.Content.Headers.ContentType.MediaType);
+            var sheet = new HSSFWorkbook(new MemoryStream(xls.Content.ReadAsByteArrayAsync().Result)).GetSheetAt(0);
+            for (int i = 0; i < headers.Length; i++)
+                Assert.Equal(headers[i], sheet.GetRow(0).GetCell(i).StringCellValue);
+            Assert.Equal(expectedFirstColumn.Length, sheet.LastRowNum);
+            for (int i = 0; i < expectedFirstColumn.Length; i++)
+                Assert.Equal(expectedFirstColumn[i], sheet.GetRow(i + 1).GetCell(1).StringCellValue);
+
+            var none = Http.Post(entity + "/" + entity + "XLS", filterField, Form.Id().ToString(), "PageSize2", "10");
+            var emptySheet = new HSSFWorkbook(new MemoryStream(none.Content.ReadAsByteArrayAsync().Result)).GetSheetAt(0);
+            Assert.Equal(0, emptySheet.LastRowNum);
+            Assert.Equal(headers[0], emptySheet.GetRow(0).GetCell(0).StringCellValue);
+
+            var pdf = Http.Post(entity + "/" + entity + "PDF", filterField, filterValue,
+                "SortBy2", "SecondCol", "PageSize2", "10", "download_token_value", "8");
+            Assert.Equal("application/pdf", pdf.Content.Headers.ContentType.MediaType);
+            var reader = new iTextSharp.text.pdf.PdfReader(pdf.Content.ReadAsByteArrayAsync().Result);
+            Assert.True(reader.NumberOfPages >= 1);
+            string content = Encoding.ASCII.GetString(reader.GetPageContent(1));
+            foreach (string text in expectedFirstColumn)
+                Assert.Contains("(" + text + ")", content);
+        }
+
+        [Fact]
+        public void NamesExports()
+        {
+            string tag = Form.Tag();
+            NamesTests.Add(tag + "b"); NamesTests.Add(tag + "a");
+            AssertExports("Names", "Lastname", tag, new[] { "Name_ID", "Lastname", "Firstname" }, new[] { tag + "a", tag + "b" });
+        }
+
+        [Fact]
+        public void Client_CareExports()
+        {
+            long person = Form.Id();
+            string tag = Form.Tag();
+            Client_CareTests.Add(person, tag + "b"); Client_CareTests.Add(person, tag + "a");
+            AssertExports("Client_Care", "Name_ID", person.ToString(), new[] { "EOC_ID", "Case_Manager", "Nature_of_Care" }, new[] { tag + "a", tag + "b" });
+        }
+
+        [Fact]
+        public void Client_MngtExports()
+        {
+            long episode = Form.Id();
+            string tag = Form.Tag();
+            Client_MngtTests.Add(episode, tag + "b"); Client_MngtTests.Add(episode, tag + "a");
+            AssertExports("Client_Mngt", "EOC_ID", episode.ToString(), new[] { "CM_ID", "Discipline", "Client_Status" }, new[] { tag + "a", tag + "b" });
+        }
+    }
+}
