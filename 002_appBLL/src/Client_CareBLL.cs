@@ -198,6 +198,7 @@ namespace appBLL
                            c => new
                            {
                                c.EOC_ID,
+                               c.Name_ID,
                                c.Nature_of_Care,
                                c.Case_Manager,
                                c.First_Date_of_Episode,
@@ -212,6 +213,7 @@ namespace appBLL
                 foreach (var Client_Care in filterClient_Care)
                 {
                     returnClient_Care.EOC_ID = Client_Care.EOC_ID;
+                    returnClient_Care.Name_ID = Client_Care.Name_ID;
                     returnClient_Care.Case_Manager = Client_Care.Case_Manager;
                     tempDateString = UtilitiesBLL.ConvertToString(Client_Care.First_Date_of_Episode);
 

@@ -258,6 +258,7 @@ namespace appBLL
 		            .Select(c => new 
                     {
 						c.CM_ID,
+						c.EOC_ID,
 						c.Client_Status,
 						c.Discipline,
 						c.First_Date_of_Contact,
@@ -275,6 +276,7 @@ namespace appBLL
                 foreach (var row in query)
                 {
                     appClient_Mngt.CM_ID = row.CM_ID;
+                    appClient_Mngt.EOC_ID = row.EOC_ID;
                     appClient_Mngt.Discipline = row.Discipline;
                     strConvDate = UtilitiesBLL.ConvertToString(row.First_Date_of_Contact);
 				    appClient_Mngt.Client_Status = row.Client_Status;

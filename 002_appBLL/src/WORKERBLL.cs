@@ -119,8 +119,8 @@ namespace appBLL
 
                 List<WORKER> returnRows = new List<WORKER>();
 
-                // Enumerating y runs the sorted query against the database.
-                foreach (var s in y)
+                // Enumerating the requested page of y runs the sorted query against the database.
+                foreach (var s in y.Skip((Convert.ToInt32(currentPageNumber) - 1) * Convert.ToInt32(pageSize)).Take(Convert.ToInt32(pageSize)))
                 {
                     WORKER item = new WORKER
                     {

@@ -51,6 +51,7 @@ namespace TESTPROJ7.Tests
 
             var got = Get(added.EOC_ID);
             Assert.Equal(added.EOC_ID, got.EOC_ID);
+            Assert.Equal(person, got.Name_ID);
             Assert.Equal("Adams", got.Case_Manager);
             Assert.Equal("Rehab", got.Nature_of_Care);
             Assert.Equal(new System.DateTime(2019, 5, 6), got.Discharge_Date);

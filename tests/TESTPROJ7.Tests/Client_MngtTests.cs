@@ -51,6 +51,7 @@ namespace TESTPROJ7.Tests
 
             var got = Get(added.CM_ID);
             Assert.Equal(added.CM_ID, got.CM_ID);
+            Assert.Equal(episode, got.EOC_ID);
             Assert.Equal("Adams", got.Discipline);
             Assert.Equal("Open", got.Client_Status);
             Assert.Equal(new System.DateTime(2019, 5, 6), got.Discharge_Date);

@@ -36,5 +36,19 @@ namespace TESTPROJ7.Tests
             Assert.Equal(1, model.TotalPages);
             Assert.Equal(new[] { tag.ToUpper() + "a", tag + "b" }, rows.Select(r => r.LastName));
         }
+
+        [Fact]
+        public void SearchTakesTheRequestedPage()
+        {
+            string tag = Form.Tag();
+            AddWorkers(tag + "c", tag + "a", tag + "b");
+
+            var result = new WORKERController().Post("GlobalSearchString", tag, "CurrentPageNumber", "2", "PageSize", "2",
+                "SortBy", "SecondCol", "SortAscendingDescending", "DESC").WORKERSearch();
+
+            var rows = (List<WORKER>)result.ViewData["scripts"];
+            Assert.Equal(2, ((WORKERViewModel)result.ViewData.Model).TotalPages);
+            Assert.Equal(new[] { tag + "a" }, rows.Select(r => r.LastName));
+        }
     }
 }
