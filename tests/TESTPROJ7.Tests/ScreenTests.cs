@@ -35,6 +35,15 @@ namespace TESTPROJ7.Tests
                 Assert.Matches("(name|id|href)=\"" + Regex.Escape(field) + "\"", html);
         }
 
+        [Fact]
+        public void DetailScreensListTheWorkers()
+        {
+            string tag = Form.Tag();
+            WORKERTests.AddWorkers(tag);
+            foreach (string path in new[] { "Names/NamesDetail", "Client_Care/Client_CareDetail", "Client_Mngt/Client_MngtDetail" })
+                Assert.Matches("<option value=\"\\d+\">" + tag + "</option>", Http.Get(path));
+        }
+
         /// <summary>
         /// Posts every field of the grid's search form, as the browser does, with the given values.
         /// </summary>
