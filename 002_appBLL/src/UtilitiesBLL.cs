@@ -96,11 +96,13 @@ namespace appBLL
                     {
                         object value = dataRow[columns[i]];
                         ICell cell = row.CreateCell(i);
-                        if (value is DateTime)
+                        if (value is DateTime && ((DateTime)value).Year >= 1900)
                         {
                             cell.SetCellValue((DateTime)value);
                             cell.CellStyle = dateStyle;
                         }
+                        else if (value is DateTime)
+                            cell.SetCellValue(FormatDate((DateTime)value)); // before Excel's first date
                         else if (value is long || value is int || value is double || value is decimal)
                             cell.SetCellValue(Convert.ToDouble(value));
                         else if (value != DBNull.Value)
