@@ -66,7 +66,7 @@ namespace SqlServerStandIn
                 {
                     if (type == PreLogin) Send(PreLoginReply());
                     else if (type == Login7) { if (!Login(message)) break; }
-                    else if (type == SqlBatch) Send(Execute(Encoding.Unicode.GetString(message, HeadersLength(message), message.Length - HeadersLength(message)), new List<MySqlParameter>(), false));
+                    else if (type == SqlBatch) Send(ExecuteBatch(message));
                     else if (type == Rpc) Send(ExecuteRpc(message));
                     else if (type == Attention) Send(Done(0xFD, DoneAttention, 0));
                     else Send(Error(0, "TDS message type " + type + " is not supported.", Done(0xFD, DoneError, 0)));
@@ -212,6 +212,12 @@ namespace SqlServerStandIn
         static int HeadersLength(byte[] message)
         {
             return BitConverter.ToInt32(message, 0);
+        }
+
+        byte[] ExecuteBatch(byte[] message)
+        {
+            int headers = HeadersLength(message);
+            return Execute(Encoding.Unicode.GetString(message, headers, message.Length - headers), new List<MySqlParameter>(), false);
         }
 
         byte[] ExecuteRpc(byte[] message)
