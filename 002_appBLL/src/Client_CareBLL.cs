@@ -77,7 +77,7 @@ namespace appBLL
                 var temp = allFilteredclient_care;
                 if (SearchValues.EOC_ID != 0)
                 {
-                    query = query.Where(c => c.EOC_ID == SearchValues.EOC_ID);
+                    query = query.Where(c => c.EOC_ID == SearchValues.EOC_ID && c.Name_ID == SearchValues.Name_ID);
                     temp = query.Select(
                         c => new
                         {
@@ -599,14 +599,14 @@ namespace appBLL
             }
         }
 
-        public String UploadXLS(String pathin, string mimetype, out bool returnStatus, out string returnErrorMessage)
+        public String UploadXLS(String pathin, string mimetype, long Name_ID, out bool returnStatus, out string returnErrorMessage)
         {
             try
             {
                 bool myreturnStatus = true;
                 string myretunErrorMessage = "";
 
-                ReadxlsSheetPOI(pathin, mimetype, out myreturnStatus, out myretunErrorMessage);
+                ReadxlsSheetPOI(pathin, mimetype, Name_ID, out myreturnStatus, out myretunErrorMessage);
                 returnErrorMessage = myretunErrorMessage;
                 returnStatus = myreturnStatus;
                 return "OK";
@@ -619,7 +619,7 @@ namespace appBLL
             }
         }
 
-        private void ReadxlsSheetPOI(string pathin, string mimetype, out bool returnStatus, out string returnErrorMessage)
+        private void ReadxlsSheetPOI(string pathin, string mimetype, long Name_ID, out bool returnStatus, out string returnErrorMessage)
         {
             string col1 = "";
             string col2 = "";
@@ -658,7 +658,7 @@ namespace appBLL
                         var row = (NPOI.HSSF.UserModel.HSSFRow)rowss.Current;
                         DataRow dataRow = dtTable.NewRow();
                         // read each column in that row
-                        for (i = 0; i < row.LastCellNum; i++)
+                        for (i = 0; i < row.LastCellNum && i < dtTable.Columns.Count; i++)
                         {
                             var cell = row.GetCell(i);
                             if (cell == null)
@@ -759,13 +759,16 @@ namespace appBLL
                             }
                         }
 
-                        InsertScriptPOI(col1, col2, col3, col4, out myreturnStatus, out myretunErrorMessage);
+                        InsertScriptPOI(Name_ID, col1, col2, col3, col4, out myreturnStatus, out myretunErrorMessage);
                         if (!myreturnStatus)
                         {
                             break;
                         }
                     }
-
+                    if (!myreturnStatus)
+                    {
+                        break;
+                    }
                 }
                 returnStatus = myreturnStatus;
                 returnErrorMessage = myretunErrorMessage;
@@ -779,7 +782,7 @@ namespace appBLL
             }
         }
 
-        private void InsertScriptPOI(string col1, string col2, string col3, string col4, out bool returnStatus, out string returnErrorMessage)
+        private void InsertScriptPOI(long Name_ID, string col1, string col2, string col3, string col4, out bool returnStatus, out string returnErrorMessage)
         {
             try
             {
@@ -788,6 +791,7 @@ namespace appBLL
                 appMODEL.Client_CareEF vehicleinfo = new appMODEL.Client_CareEF();
                 vehicleinfo.Case_Manager = col1;
                 vehicleinfo.Nature_of_Care = col2;
+                vehicleinfo.Name_ID = Name_ID;
                 DateTime momentValue;
                 if (DateTime.TryParse(col3, out momentValue))
                 {
@@ -934,6 +938,10 @@ namespace appBLL
                                                 , out totalPages
                                                 , out returnStatus
                                                 , out returnErrorMessage);
+                if (!returnStatus)
+                {
+                    throw new Exception(returnErrorMessage);
+                }
 
                 var dt = this.CreateDataTable(Client_CarePage);
 

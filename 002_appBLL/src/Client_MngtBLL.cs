@@ -81,7 +81,7 @@ namespace appBLL
 					;
 				if (SearchValues.CM_ID != 0)
 				{
-					Client_MngtQuery = Client_MngtQuery.Where(c => c.CM_ID == SearchValues.CM_ID);
+					Client_MngtQuery = Client_MngtQuery.Where(c => c.CM_ID == SearchValues.CM_ID && c.EOC_ID == SearchValues.EOC_ID);
 						Client_MngtQueryResult = Client_MngtQuery
 							.Select(c => new 
 							{
@@ -696,7 +696,7 @@ namespace appBLL
 
         #region "UploadXLS"
 
-        public string UploadXLS(string pathin, string mimetype, out bool returnStatus, out string returnErrorMessage)
+        public string UploadXLS(string pathin, string mimetype, long EOC_ID, out bool returnStatus, out string returnErrorMessage)
         {
 
             returnStatus = true;
@@ -713,7 +713,7 @@ namespace appBLL
                 string td = null;
                 DataRow dr = null;
                 int i = 0;
-                ReadxlsSheetPOI(pathin, mimetype, out returnStatus, out returnMessage);
+                ReadxlsSheetPOI(pathin, mimetype, EOC_ID, out returnStatus, out returnMessage);
                 returnErrorMessage = returnMessage;
                 returnStatus = returnStatus;
                 return "OK";
@@ -727,7 +727,7 @@ namespace appBLL
             }
         }
         #region "ReadxlsSheetPOI"
-        private void ReadxlsSheetPOI(string pathin, string mimetype, out bool returnStatus, out string returnErrorMessage)
+        private void ReadxlsSheetPOI(string pathin, string mimetype, long EOC_ID, out bool returnStatus, out string returnErrorMessage)
         {
 
             string ext = null;
@@ -785,7 +785,7 @@ namespace appBLL
                             NPOI.SS.UserModel.IRow row = (HSSFRow)rows.Current;
                             DataRow dr = dt.NewRow();
 
-                            for (int j = 0; j < row.LastCellNum; j++)
+                            for (int j = 0; j < row.LastCellNum && j < columCount; j++)
                             {
                                 td = "";
                                 NPOI.SS.UserModel.ICell cell = row.GetCell(j);
@@ -896,12 +896,16 @@ namespace appBLL
                                 }
                             }
 
-                            InsertScriptPOI(colum1, colum2, colum3, colum4, out returnedStatus, out returnedErrorMessage);
+                            InsertScriptPOI(EOC_ID, colum1, colum2, colum3, colum4, out returnedStatus, out returnedErrorMessage);
 
                             if (!returnedStatus)
                             {
                                 break;
                             }
+                        }
+                        if (!returnedStatus)
+                        {
+                            break;
                         }
                     }
                 }
@@ -918,7 +922,7 @@ namespace appBLL
         #endregion
 
         #region "InsertScriptPOI"
-        private void InsertScriptPOI(string col1, string col2, string col3, string col4, out bool returnStatus, out string returnErrorMessage)
+        private void InsertScriptPOI(long EOC_ID, string col1, string col2, string col3, string col4, out bool returnStatus, out string returnErrorMessage)
         {
             try
             {
@@ -929,6 +933,7 @@ namespace appBLL
                 Client_MngtEF scrEF = new Client_MngtEF();
                 scrEF.Discipline = col1;
                 scrEF.Client_Status = col2;
+                scrEF.EOC_ID = EOC_ID;
                 if (DateTime.TryParse(col3, out dateResult))
                 {
                     scrEF.First_Date_of_Contact = Convert.ToDateTime(col3);
@@ -1081,7 +1086,7 @@ namespace appBLL
                 List<Client_Mngt> Client_MngtList = Client_MngtSearch(SearchValues, currentPageNumber, pageSize, sortBy, sortAscendingDescending, out totalRows, out totalPages, out returnStatus, out returnErrorMessage);
                 if (!returnStatus)
                 {
-                   
+                    throw new Exception(returnErrorMessage);
                 }
                 DataTable dt = this.CreateDataTable(Client_MngtList);
                 if (totalRows == 0)

@@ -828,7 +828,7 @@ namespace appBLL
                         NPOI.HSSF.UserModel.HSSFRow rowx = (NPOI.HSSF.UserModel.HSSFRow)rows.Current;
                         DataRow dataRow = dataTable.NewRow();
 
-                        for (int iCell = 0; iCell < rowx.LastCellNum; iCell++)
+                        for (int iCell = 0; iCell < rowx.LastCellNum && iCell < iCols2; iCell++)
                         {
                             strBlank = "";
                             NPOI.SS.UserModel.ICell cell = rowx.GetCell(iCell);
@@ -973,6 +973,10 @@ namespace appBLL
                         }
 
                     }   // each row in 1 database table
+                    if (blnStatus == false)
+                    {
+                        break;
+                    }
 
 
                 }
@@ -1190,6 +1194,10 @@ namespace appBLL
                 List<Names> Lists = NamesSearch(SearchValues, currentPageNumber, pageSize,
                     sortBy, sortAscendingDescending,
                     out totalRows, out totalPages, out returnStatus, out returnErrorMessage);
+                if (!returnStatus)
+                {
+                    throw new Exception(returnErrorMessage);
+                }
 
                 DataTable dtShowUploadedFile;
                 dtShowUploadedFile = CreateDataTable(Lists);

@@ -1,5 +1,8 @@
 using System.IO;
+using System.Net;
 using System.Text;
+using appBLL;
+using appMODEL;
 using NPOI.HSSF.UserModel;
 using Xunit;
 
@@ -35,6 +38,24 @@ namespace TESTPROJ7.Tests
             string content = Encoding.ASCII.GetString(reader.GetPageContent(1));
             foreach (string text in expectedFirstColumn)
                 Assert.Contains("(" + text + ")", content);
+        }
+
+        [Fact]
+        public void PdfReportsAFailedSearch()
+        {
+            bool status; string message; long rows, pages;
+            void AssertReportsError(string html)
+            {
+                Assert.False(status);
+                Assert.NotEmpty(message);
+                Assert.Contains("Error Found: " + WebUtility.HtmlEncode(message), html);
+            }
+            AssertReportsError(new NamesBLL().NamesSearchPDF(new Names { Date_of_Birth_Str = "not a date" },
+                1, 10, "SecondCol", "ASC", out rows, out pages, out status, out message));
+            AssertReportsError(new Client_CareBLL().Client_CareSearchPDF(new Client_Care { First_Date_of_Episode_Str = "not a date" },
+                1, 10, "SecondCol", "ASC", out rows, out pages, out status, out message));
+            AssertReportsError(new Client_MngtBLL().Client_MngtSearchPDF(new Client_Mngt { First_Date_of_Contact_Str = "not a date" },
+                1, 10, "SecondCol", "ASC", out rows, out pages, out status, out message));
         }
 
         [Fact]

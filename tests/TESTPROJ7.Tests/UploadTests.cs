@@ -48,13 +48,14 @@ namespace TESTPROJ7.Tests
         [Fact]
         public void Client_CareUpload()
         {
+            long person = Form.Id();
             string tag = Form.Tag();
             string path = Sheet(new[] { tag + "a", "Rehab", "2019-03-04", "2019-05-06" }, new[] { tag + "b", "Respite", "2019-07-08", "" });
             bool status; string message; long rows, pages;
-            new Client_CareBLL().UploadXLS(path, "application/vnd.ms-excel", out status, out message);
+            new Client_CareBLL().UploadXLS(path, "application/vnd.ms-excel", person, out status, out message);
             Assert.True(status, message);
 
-            var found = new Client_CareBLL().Client_CareSearch(new Client_Care { Case_Manager = tag }, 1, 10, "SecondCol", "ASC", out rows, out pages, out status, out message);
+            var found = new Client_CareBLL().Client_CareSearch(new Client_Care { Name_ID = person, Case_Manager = tag }, 1, 10, "SecondCol", "ASC", out rows, out pages, out status, out message);
             Assert.Equal(new[] { "Rehab", "Respite" }, found.Select(c => c.Nature_of_Care));
             Assert.Equal(new DateTime(2019, 5, 6), found[0].Discharge_Date);
         }
@@ -62,13 +63,14 @@ namespace TESTPROJ7.Tests
         [Fact]
         public void Client_MngtUpload()
         {
+            long episode = Form.Id();
             string tag = Form.Tag();
             string path = Sheet(new[] { tag + "a", "Open", "2019-03-04", "2019-05-06" }, new[] { tag + "b", "Closed", "2019-07-08", "2019-09-10" });
             bool status; string message; long rows, pages;
-            new Client_MngtBLL().UploadXLS(path, "application/vnd.ms-excel", out status, out message);
+            new Client_MngtBLL().UploadXLS(path, "application/vnd.ms-excel", episode, out status, out message);
             Assert.True(status, message);
 
-            var found = new Client_MngtBLL().Client_MngtSearch(new Client_Mngt { Discipline = tag }, 1, 10, "SecondCol", "ASC", out rows, out pages, out status, out message);
+            var found = new Client_MngtBLL().Client_MngtSearch(new Client_Mngt { EOC_ID = episode, Discipline = tag }, 1, 10, "SecondCol", "ASC", out rows, out pages, out status, out message);
             Assert.Equal(new[] { "Open", "Closed" }, found.Select(c => c.Client_Status));
             Assert.Equal(new DateTime(2019, 9, 10), found[1].Discharge_Date);
         }
