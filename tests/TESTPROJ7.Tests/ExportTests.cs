@@ -1,8 +1,10 @@
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using appBLL;
 using appMODEL;
+using iTextSharp.text.pdf;
 using NPOI.HSSF.UserModel;
 using Xunit;
 
@@ -33,8 +35,13 @@ namespace TESTPROJ7.Tests
             var pdf = Http.Post(entity + "/" + entity + "PDF", filterField, filterValue,
                 "SortBy2", "SecondCol", "PageSize2", "10", "download_token_value", "8");
             Assert.Equal("application/pdf", pdf.Content.Headers.ContentType.MediaType);
-            var reader = new iTextSharp.text.pdf.PdfReader(pdf.Content.ReadAsByteArrayAsync().Result);
+            byte[] pdfBytes = pdf.Content.ReadAsByteArrayAsync().Result;
+            Assert.EndsWith("%%EOF\n", Encoding.ASCII.GetString(pdfBytes));
+            var reader = new PdfReader(pdfBytes);
             Assert.True(reader.NumberOfPages >= 1);
+            var xobjects = reader.GetPageN(1).GetAsDict(PdfName.Resources).GetAsDict(PdfName.Xobject);
+            int logos = xobjects.Keys.Count(key => PdfName.Image.Equals(((PdfDictionary)PdfReader.GetPdfObject(xobjects.Get(key))).Get(PdfName.Subtype)));
+            Assert.Equal(2, logos); // top left of each page, and top right of the first
             string content = Encoding.ASCII.GetString(reader.GetPageContent(1));
             foreach (string text in expectedFirstColumn)
                 Assert.Contains("(" + text + ")", content);

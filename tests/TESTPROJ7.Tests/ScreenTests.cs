@@ -65,6 +65,16 @@ namespace TESTPROJ7.Tests
             return response.Content.ReadAsStringAsync().Result;
         }
 
+        [Theory]
+        [InlineData("Names", "Date_of_Birth_Str", "not a date")]
+        [InlineData("Client_Care", "First_Date_of_Episode_Str", "not a date")]
+        [InlineData("Client_Mngt", "First_Date_of_Contact_Str", "not a date")]
+        [InlineData("WORKER", "PageSize", "0")]
+        public void GridSearchShowsTheSearchsError(string entity, string field, string value)
+        {
+            Assert.Matches("<p id=\"message\">[^<]+</p>", SearchFromGrid(entity, field, value));
+        }
+
         [Fact]
         public void NamesGridSearch()
         {

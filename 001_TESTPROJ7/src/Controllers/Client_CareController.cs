@@ -57,6 +57,8 @@ namespace TESTPROJ7.Controllers
         ViewData["scripts"] = vuelist;
         viewModel.TotalPages = total_pages;
         viewModel.TotalRows = total_rows;
+        viewModel.ReturnStatus = status;
+        viewModel.ReturnMessage = new List<string> { message };
         ViewData.Model = viewModel;
         return PartialView("Client_CareResults");
       }
@@ -301,13 +303,14 @@ namespace TESTPROJ7.Controllers
         pdfDoc.Open();
         iTextSharp.text.Image jpg = iTextSharp.text.Image.GetInstance(System.Web.HttpContext.Current.Server.MapPath("~/Content/images/Schnauzer2.jpg"));
         jpg.SetAbsolutePosition(470f, 795f);
+        pdfDoc.Add(jpg);
 
         htmlparser.Parse(sr);
         pdfDoc.Close();
-        Response.Write(pdfDoc);
+        Response.Flush();
         Response.End();
 
-        return File(pdfDoc.ToString(), "application/pdf", "Client_Care" + ".pdf");
+        return new EmptyResult();
 
       }
 

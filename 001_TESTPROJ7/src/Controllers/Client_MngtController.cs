@@ -47,6 +47,8 @@ namespace TESTPROJ7.Controllers
             ViewData["scripts"] = DisplayList; //list this send to view
             ViewModel.TotalPages = TotalPages;
             ViewModel.TotalRows = TotalRows;
+            ViewModel.ReturnStatus = ReturnStatus;
+            ViewModel.ReturnMessage = new List<string> { ReturnMessage };
             ViewData.Model = ViewModel; //send the total page & total rows to use in next call
 
             return PartialView("Client_MngtResults");
@@ -278,14 +280,15 @@ namespace TESTPROJ7.Controllers
 
             iTextSharp.text.Image logo_image = iTextSharp.text.Image.GetInstance(System.Web.HttpContext.Current.Server.MapPath("~/Content/images/Schnauzer2.jpg"));
             logo_image.SetAbsolutePosition(470, 795);
+            ThePDFDocument.Add(logo_image);
 
 
             //display Parse result....
             ParseHTML.Parse(SR);
             ThePDFDocument.Close();
-            Response.Write(ThePDFDocument);
+            Response.Flush();
             Response.End();
-            return File(ThePDFDocument.ToString(), "application/pdf", "Client_Mngt.pdf"); //return file...
+            return new EmptyResult();
         }
 
 

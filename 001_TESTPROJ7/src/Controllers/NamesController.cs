@@ -76,6 +76,8 @@ namespace TESTPROJ7.Controllers
 
          entityView.TotalPages  = TotalPages;
          entityView.TotalRows   = CurrentRowNumber;  
+         entityView.ReturnStatus  = ReturnStatus;
+         entityView.ReturnMessage = new List<String> { ReturnMessage };
 
          // you can create data here.
          ViewData.Model = entityView;
@@ -433,14 +435,15 @@ namespace TESTPROJ7.Controllers
 
       // top right, smaller logo
       PDFFormImage.SetAbsolutePosition(470, 795);
+      pdfDoc.Add(PDFFormImage);
       
       htmlparser.Parse(sr);
       pdfDoc.Close();
 
-      Response.Write(pdfDoc);
+      Response.Flush();
       Response.End();
 
-      return File(pdfDoc.ToString(), "application/pdf", "Names.pdf" );
+      return new EmptyResult();
     }
 
 

@@ -73,6 +73,8 @@ namespace TESTPROJ7.Controllers
 
          entityView.TotalPages  = TotalPages;
          entityView.TotalRows   = CurrentRowNumber;
+         entityView.ReturnStatus  = ReturnStatus;
+         entityView.ReturnMessage = new List<String> { ReturnMessage };
 
          // you can create data here.
          ViewData.Model = entityView;
