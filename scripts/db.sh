@@ -15,4 +15,4 @@ CREATE USER IF NOT EXISTS 'rms'@'127.0.0.1' IDENTIFIED BY 'rms';
 GRANT ALL PRIVILEGES ON rms_prod.* TO 'rms'@'localhost';
 GRANT ALL PRIVILEGES ON rms_prod.* TO 'rms'@'127.0.0.1';
 SQL
-mysql -u root rms_prod < 002_appBLL/schema.sql
+mysql -u root rms_prod < appBLL/schema.sql

@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts the program: MariaDB (through db.sh), the SQL Server stand-in on 127.0.0.1:1433,
-# fastcgi-mono-server4 on 001_TESTPROJ7, and nginx on 127.0.0.1:$PORT (default 8080).
+# fastcgi-mono-server4 on TESTPROJ7, and nginx on 127.0.0.1:$PORT (default 8080).
 # Ctrl-C stops all but MariaDB; with --detach it returns, and scripts/stop.sh stops them.
 # Build first: dotnet build TESTPROJ7.sln
 set -euo pipefail
@@ -15,9 +15,9 @@ bash scripts/db.sh
 
 mono stubs/SqlServer/bin/Debug/net48/SqlServerStandIn.exe 1433 >"$run/sqlserver.log" 2>&1 &
 echo $! >"$run/sqlserver.pid"
-fastcgi-mono-server4 /applications=/:"$root/001_TESTPROJ7" /socket=tcp:127.0.0.1:"$FCGI_PORT" >"$run/fastcgi.log" 2>&1 &
+fastcgi-mono-server4 /applications=/:"$root/TESTPROJ7" /socket=tcp:127.0.0.1:"$FCGI_PORT" >"$run/fastcgi.log" 2>&1 &
 echo $! >"$run/fastcgi.pid"
-sed -e "s|@RUN@|$run|g; s|@PORT@|$PORT|g; s|@FCGI_PORT@|$FCGI_PORT|g; s|@WEBROOT@|$root/001_TESTPROJ7|g" \
+sed -e "s|@RUN@|$run|g; s|@PORT@|$PORT|g; s|@FCGI_PORT@|$FCGI_PORT|g; s|@WEBROOT@|$root/TESTPROJ7|g" \
   scripts/nginx.conf >"$run/nginx.conf"
 nginx -c "$run/nginx.conf" -p "$run" >"$run/nginx.log" 2>&1 &
 
