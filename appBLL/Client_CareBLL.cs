@@ -504,7 +504,6 @@ namespace appBLL
                 var returnMessagesList = new List<string>();
                 returnMessagesList.Add("Client_Care has been deleted.");
                 returnStatus = true;
-                string returnErrorMessage = "";
                 returnMessages = returnMessagesList;
                 return scriptInformation;
             }

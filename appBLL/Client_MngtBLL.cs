@@ -34,7 +34,6 @@ namespace appBLL
 		            .Select(s => s)
 					;
 
-				bool returnedAlready = false;
 				// SearchForRecord
 				{
 					if (SearchValues.Discipline != null)
@@ -194,8 +193,6 @@ namespace appBLL
 				if (Convert.ToInt32(tempTotalRows) > 0) totalPages = Convert.ToInt64(totalResults / pageSize) + 1;
 				else
 					totalPages = Convert.ToInt64(totalResults / pageSize);
-				long recStart = 0;
-				long recEnd = 1;
 				totalRows = totalResults;
 
 				List<Client_Mngt> Client_MngtList = new List<Client_Mngt>();
@@ -456,7 +453,6 @@ namespace appBLL
                 if (!validated)
                 {
                     returnStatus = false;
-                    returnMessages = returnMessages;
                     scriptInformation.CM_ID = -1;
                     return scriptInformation;
                 }
@@ -515,13 +511,11 @@ namespace appBLL
                 {
                     returnStatus = false;
                     returnMessages.Add(returnErrorMessage);
-                    returnMessages = returnMessages;
                     return scriptInformation;
                 }
                 if (!validated)
                 {
                     returnStatus = false;
-                    returnMessages = returnMessages;
                     return scriptInformation;
                 }
                 Client_MngtEFDatabase ctx = new Client_MngtEFDatabase();
@@ -576,7 +570,6 @@ namespace appBLL
                 List<string> returnMessagesToAdd = new List<string>();
                 returnMessagesToAdd.Add("Client_Mngt has been deleted.");
                 returnStatus = true;
-                string returnErrorMessage = "";
                 returnMessages = returnMessagesToAdd;
                 return scriptInformation;
             }
@@ -629,7 +622,6 @@ namespace appBLL
                 List<string> returnMessagesToAdd = new List<string>();
                 returnMessagesToAdd.Add("Client_Mngt/s has been deleted.");
                 returnStatus = true;
-                string returnErrorMessage = "";
                 returnMessages = returnMessagesToAdd;
                 return scriptInformation;
             }
@@ -704,18 +696,8 @@ namespace appBLL
 
             try
             {
-                string ext = null;
-                DataTable dt = null;
-                int NoOfRows = 0;
-                string org = null;
-                int NoOfCols = 0;
-                string data = null;
-                string td = null;
-                DataRow dr = null;
-                int i = 0;
                 ReadxlsSheetPOI(pathin, mimetype, EOC_ID, out returnStatus, out returnMessage);
                 returnErrorMessage = returnMessage;
-                returnStatus = returnStatus;
                 return "OK";
 
             }
@@ -730,7 +712,6 @@ namespace appBLL
         private void ReadxlsSheetPOI(string pathin, string mimetype, long EOC_ID, out bool returnStatus, out string returnErrorMessage)
         {
 
-            string ext = null;
             string tdp = "";
             string colum1 = "";
             string colum2 = "";
@@ -738,25 +719,13 @@ namespace appBLL
             string colum4 = "";
             bool returnedStatus = true;
             string returnedErrorMessage = "";
-            string td = "";
-            int NoOfRows = 0;
-            int NoOfCols = 0;
             int i = 0;
 
-            int tColum1 = 0;
-            int tColum2 = 0;
-            int tColum3 = 0;
-            int tColum4 = 0;
             try
             {
 
-                int k = 0;
                 int no_rows = 0;
-                int cellcount = 1;
 
-                int MaxColNumber = 0;
-                string errorMessage = "";
-                string attachments = "";
                 DataTable dt;
                 using (FileStream stream = new FileStream(pathin, FileMode.Open, FileAccess.Read))
                 {
@@ -787,7 +756,6 @@ namespace appBLL
 
                             for (int j = 0; j < row.LastCellNum && j < columCount; j++)
                             {
-                                td = "";
                                 NPOI.SS.UserModel.ICell cell = row.GetCell(j);
                                 if (cell == null)
                                 {

@@ -173,8 +173,6 @@ namespace appBLL
                 else
                     totalPages = Convert.ToInt64(iTotalRecords / pageSize);
                 totalRows = 0;
-                long totalRecords = 0;
-                long totalPagesx = 1;
                 totalRows = iTotalRecords;
 
                 List<Names> NamesSearchListx = new List<Names>();
@@ -300,7 +298,6 @@ namespace appBLL
                 returnMessages = new List<string>();
                 returnStatus = false;
                 returnErrorMessage = ex.Message;
-                returnMessages = returnMessages;
                 Names scriptInformation = new Names();
                 return scriptInformation;
             }
@@ -373,7 +370,6 @@ namespace appBLL
             catch (Exception ex)
             {
                 Messages = new List<string>();
-                Messages = Messages;
                 returnStatus = false;
                 returnErrorMessage = ex.Message;
                 return false;
@@ -580,7 +576,6 @@ namespace appBLL
                 List<string> Messages = new List<string>();
                 Messages.Add("Names has been deleted.");
                 returnStatus = true;
-                string returnErrorMessage = "";
                 returnMessages = Messages;
                 return scriptInformation;
 
@@ -634,7 +629,6 @@ namespace appBLL
                 List<string> Messages = new List<string>();
                 Messages.Add("Names/s has been deleted.");
                 returnStatus = true;
-                string returnErrorMessage = "";
                 returnMessages = Messages;
                 return scriptInformation;
 
@@ -723,8 +717,6 @@ namespace appBLL
         {
 
 
-            string xLinPath = null;
-
             //======================================
             // POI Code
             //======================================
@@ -733,38 +725,13 @@ namespace appBLL
             string strCol2 = "";
             string strCol3 = "";
             string strCol4 = "";
-            string strnck = "";
-            string strchv = "";
             bool blnStatus = true;
             string strErr = "";
-            string filePath;
 
-            bool blnHeadersProcessed = false;
-            string strSummaryValue;
-            int SumQuantity = 0;
-            int SumRecOrdered = 0;
-            int iPosition = 0;
-            int iPosition2 = 0;
-
-
-            
             try
             {
                 int iCol1 = 0;
-                int jj;
                 int iCols = 1;
-                int iRowCtr;
-
-                string popDescription = "";
-                string popName = "";
-
-                string popQuantPurdt;
-                string popBestPurdt;
-
-                string popName2 = "";
-                string popQuantPurdt2;
-                string popBestPurdt2;
-
 
                 DataTable dataTable;
                 NPOI.HSSF.UserModel.HSSFWorkbook workbook;
@@ -783,8 +750,6 @@ namespace appBLL
                 dataTable = new DataTable();
                 int NumberSheets = workbook.NumberOfSheets;
 
-                string strH1;
-                string strH2;
                 string strSheetName = "";
 
                 //==================
@@ -812,17 +777,8 @@ namespace appBLL
                     }
                     DataSet ds = new DataSet();
 
-                    int row = 0;
-
                     int rowCtr = 0;
-                    int maxcell = 0;
 
-                    string StrNull = "";
-                    string strBlank = "";
-
-                    bool blnContinue = false;
-                    int iStartRow = 1;
-                    int rowIterator = 0;
                     while (rows.MoveNext())
                     {
                         NPOI.HSSF.UserModel.HSSFRow rowx = (NPOI.HSSF.UserModel.HSSFRow)rows.Current;
@@ -830,7 +786,6 @@ namespace appBLL
 
                         for (int iCell = 0; iCell < rowx.LastCellNum && iCell < iCols2; iCell++)
                         {
-                            strBlank = "";
                             NPOI.SS.UserModel.ICell cell = rowx.GetCell(iCell);
                             if (cell == null)
                             {
@@ -1133,9 +1088,6 @@ namespace appBLL
                 long newpageSize = -1;
 
                 System.IO.MemoryStream ms = new System.IO.MemoryStream();
-
-                string strErr;
-
 
                 long recordTotal;
                 List<Names> Lists = NamesSearch(SearchValues, pageNumber, newpageSize,

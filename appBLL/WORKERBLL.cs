@@ -45,9 +45,6 @@ namespace appBLL
             , out string returnErrorMessage
         )
         {
-            bool isDate = false;
-            bool isDateRange = false;
-
 
             try
             {
@@ -112,9 +109,6 @@ namespace appBLL
                     totalPages = Convert.ToInt64(count / pageSize);
 
 
-                long pageRemainder = 0;
-                long pages = 1;
-
                 totalRows = count;
 
                 List<WORKER> returnRows = new List<WORKER>();
@@ -161,9 +155,8 @@ namespace appBLL
                 long s2 = Convert.ToInt64(value);
                 isNumeric = true;
             }
-            catch (Exception ee)
+            catch
             {
-                ;
             }
 
             return isNumeric;
@@ -178,9 +171,8 @@ namespace appBLL
                 Double s2 = Convert.ToDouble(value);
                 isNumeric = true;
             }
-            catch (Exception ee)
+            catch
             {
-                ;
             }
 
             return isNumeric;
@@ -196,9 +188,8 @@ namespace appBLL
                 isNumeric = true;
 
             }
-            catch (Exception ee)
+            catch
             {
-                ;
             }
 
             return isNumeric;

@@ -132,7 +132,7 @@ namespace TESTPROJ7.Controllers
       public JsonResult UpdateClient_Care()
       {
 
-        long current_page_number, current_row_number; string message; List<string> messagelist; bool status;
+        long current_page_number, current_row_number; List<string> messagelist; bool status;
 
         var codecontrol = new Client_CareBLL();
 
@@ -155,7 +155,7 @@ namespace TESTPROJ7.Controllers
 
       public JsonResult DelClient_Care()
       {
-        long current_page_number, current_row_number; string message; List<string> messagelist; bool status;
+        long current_page_number, current_row_number; List<string> messagelist; bool status;
 
         var codecontrol = new Client_CareBLL();
 
@@ -178,7 +178,7 @@ namespace TESTPROJ7.Controllers
 
       public JsonResult DelClient_CareALL()
       {
-        long current_page_number, current_row_number; string message; List<string> messagelist; bool status;
+        long current_page_number, current_row_number; List<string> messagelist; bool status;
 
         var codecontrol = new Client_CareBLL();
 
@@ -216,7 +216,6 @@ namespace TESTPROJ7.Controllers
 
       public ActionResult Client_CareXLS()
       {
-        long total_pages, total_rows;
         bool status;
         string message;
 
@@ -380,7 +379,6 @@ namespace TESTPROJ7.Controllers
           float cellHeight = document.GetBottom(30);
 
           // Write the page number
-          const float len = 9;
 
           // Read on each page end, so it is the server's local time when that page finishes.
           String date = DateTime.Now.ToString("dd MMMMM, yyyy");
