@@ -25,7 +25,7 @@ namespace appBLL
         {
             try
             {
-                Boolean masterlock = false;
+                Boolean globalSearch = false;
                 totalPages = 0;
                 totalRows = 0;
                 DateTime dateResult;
@@ -34,7 +34,7 @@ namespace appBLL
                 IQueryable<appMODEL.Client_CareEF> filterclient_care = context.Client_Care.Select(s => s);
                 filterclient_care = filterclient_care.Where(c => c.Name_ID == SearchValues.Name_ID);
                 IQueryable<appMODEL.Client_CareEF> query = context.Client_Care.Select(s => s);
-                if (masterlock == false)
+                if (globalSearch == false)
                 {
                     if (SearchValues.Case_Manager != null)
                     {
@@ -74,11 +74,11 @@ namespace appBLL
                         c.First_Date_of_Episode,
                         c.Discharge_Date
                     });
-                var temp = allFilteredclient_care;
+                var selectedclient_care = allFilteredclient_care;
                 if (SearchValues.EOC_ID != 0)
                 {
                     query = query.Where(c => c.EOC_ID == SearchValues.EOC_ID && c.Name_ID == SearchValues.Name_ID);
-                    temp = query.Select(
+                    selectedclient_care = query.Select(
                         c => new
                         {
                             c.EOC_ID,
@@ -129,14 +129,13 @@ namespace appBLL
                         {
                             countclient_care = 1;
                         }
-                        finalclient_care = temp.Union(allFilteredclient_care.Skip((Convert.ToInt32(currentPageNumber) - 1) * Convert.ToInt32(pageSize)).Take(Convert.ToInt32(pageSize)));
+                        finalclient_care = selectedclient_care.Union(allFilteredclient_care.Skip((Convert.ToInt32(currentPageNumber) - 1) * Convert.ToInt32(pageSize)).Take(Convert.ToInt32(pageSize)));
                     }
                     else
                     {
                         finalclient_care = allFilteredclient_care.Skip((Convert.ToInt32(currentPageNumber) - 1) * Convert.ToInt32(pageSize)).Take(Convert.ToInt32(pageSize));
                     }
                 }
-                var searchResult = finalclient_care;
                 totalPages = 0;
                 long rem = 0;
                 Math.DivRem(Convert.ToInt64(countclient_care), pageSize, out rem);
@@ -147,7 +146,7 @@ namespace appBLL
 
                 totalRows = countclient_care;
                 List<appMODEL.Client_Care> listclient_carePage = new List<appMODEL.Client_Care>();
-                foreach (var Client_Care in searchResult)
+                foreach (var Client_Care in finalclient_care)
                 {
                     appMODEL.Client_Care sc = new appMODEL.Client_Care();
                     sc.EOC_ID = Client_Care.EOC_ID;
@@ -408,15 +407,15 @@ namespace appBLL
                     return scriptInformation;
                 }
                 Client_CareEFDatabase context = new Client_CareEFDatabase();
-                appMODEL.Client_CareEF vehicleinfo = new appMODEL.Client_CareEF();
-                vehicleinfo.Case_Manager = scriptInformation.Case_Manager;
-                vehicleinfo.Nature_of_Care = scriptInformation.Nature_of_Care;
-                vehicleinfo.First_Date_of_Episode = scriptInformation.First_Date_of_Episode;
-                vehicleinfo.Discharge_Date = scriptInformation.Discharge_Date;
-                vehicleinfo.Name_ID = scriptInformation.Name_ID;
-                context.Client_Care.Add(vehicleinfo);
+                appMODEL.Client_CareEF client_CareEF = new appMODEL.Client_CareEF();
+                client_CareEF.Case_Manager = scriptInformation.Case_Manager;
+                client_CareEF.Nature_of_Care = scriptInformation.Nature_of_Care;
+                client_CareEF.First_Date_of_Episode = scriptInformation.First_Date_of_Episode;
+                client_CareEF.Discharge_Date = scriptInformation.Discharge_Date;
+                client_CareEF.Name_ID = scriptInformation.Name_ID;
+                context.Client_Care.Add(client_CareEF);
                 context.SaveChanges();
-                scriptInformation.EOC_ID = vehicleinfo.EOC_ID;
+                scriptInformation.EOC_ID = client_CareEF.EOC_ID;
                 var returnMessagesList = new List<string>();
                 returnMessagesList.Add("Client_Care has been added.");
                 returnStatus = true;
@@ -463,12 +462,11 @@ namespace appBLL
                     return scriptInformation;
                 }
                 Client_CareEFDatabase context = new Client_CareEFDatabase();
-                System.Data.Entity.DbSet<appMODEL.Client_CareEF> Client_Cares = context.Client_Care;
-                appMODEL.Client_CareEF vehicleinfo = Client_Cares.Find(scriptInformation.EOC_ID);
-                vehicleinfo.Case_Manager = scriptInformation.Case_Manager;
-                vehicleinfo.Nature_of_Care = scriptInformation.Nature_of_Care;
-                vehicleinfo.First_Date_of_Episode = scriptInformation.First_Date_of_Episode;
-                vehicleinfo.Discharge_Date = scriptInformation.Discharge_Date;
+                appMODEL.Client_CareEF client_CareEF = context.Client_Care.Find(scriptInformation.EOC_ID);
+                client_CareEF.Case_Manager = scriptInformation.Case_Manager;
+                client_CareEF.Nature_of_Care = scriptInformation.Nature_of_Care;
+                client_CareEF.First_Date_of_Episode = scriptInformation.First_Date_of_Episode;
+                client_CareEF.Discharge_Date = scriptInformation.Discharge_Date;
                 context.SaveChanges();
                 var returnMessagesList = new List<string>();
                 returnMessagesList.Add("Client_Care has been updated.");
@@ -497,9 +495,8 @@ namespace appBLL
                 returnRowNumber = -2;
                 StringBuilder sb = new StringBuilder();
                 Client_CareEFDatabase context = new Client_CareEFDatabase();
-                System.Data.Entity.DbSet<appMODEL.Client_CareEF> Client_Cares = context.Client_Care;
-                appMODEL.Client_CareEF vehicleinfo = Client_Cares.Find(scriptInformation.EOC_ID);
-                context.Client_Care.Remove(vehicleinfo);
+                appMODEL.Client_CareEF client_CareEF = context.Client_Care.Find(scriptInformation.EOC_ID);
+                context.Client_Care.Remove(client_CareEF);
                 context.SaveChanges();
                 var returnMessagesList = new List<string>();
                 returnMessagesList.Add("Client_Care has been deleted.");
@@ -529,13 +526,13 @@ namespace appBLL
                 string returnErrorMessage = sb.ToString();
                 int i = 0;
                 Client_CareEFDatabase context = new Client_CareEFDatabase();
-                foreach (var checkedcb in scriptInformation.PK_IDD)
+                foreach (var PK_ID in scriptInformation.PK_IDD)
                 {
                     string didchecked = scriptInformation.CheckBoxx[i];
                     if (didchecked == "on")
                     {
-                        appMODEL.Client_CareEF vehicleinfo = context.Client_Care.Find(scriptInformation.PK_IDD[i]);
-                        context.Client_Care.Remove(vehicleinfo);
+                        appMODEL.Client_CareEF client_CareEF = context.Client_Care.Find(scriptInformation.PK_IDD[i]);
+                        context.Client_Care.Remove(client_CareEF);
                         returnErrorMessage = "";
                         sb = new StringBuilder();
                     }
@@ -574,27 +571,27 @@ namespace appBLL
                 sqlComm.CommandType = CommandType.Text;
                 sqlComm.Connection = sqlConnection;
                 sqlComm.CommandText = commandText;
-                List<appMODEL.Client_CareRiskLevelList> Client_CareList = new List<Client_CareRiskLevelList>();
+                List<appMODEL.Client_CareRiskLevelList> riskLevels = new List<Client_CareRiskLevelList>();
                 SqlDataReader reader = sqlComm.ExecuteReader();
                 while (reader.Read())
                 {
-                    appMODEL.Client_CareRiskLevelList rt = new appMODEL.Client_CareRiskLevelList();
-                    rt.RiskLevelID = Convert.ToInt64(reader["Worker_ID"]);
-                    rt.RiskLevelName = Convert.ToString(reader["LastName"]);
-                    Client_CareList.Add(rt);
+                    appMODEL.Client_CareRiskLevelList riskLevel = new appMODEL.Client_CareRiskLevelList();
+                    riskLevel.RiskLevelID = Convert.ToInt64(reader["Worker_ID"]);
+                    riskLevel.RiskLevelName = Convert.ToString(reader["LastName"]);
+                    riskLevels.Add(riskLevel);
                 }
                 sqlConnection.Close();
                 returnStatus = true;
                 returnErrorMessage = "";
 
-                return Client_CareList;
+                return riskLevels;
             }
             catch (Exception ex)
             {
-                List<appMODEL.Client_CareRiskLevelList> Client_CareList = new List<Client_CareRiskLevelList>();
+                List<appMODEL.Client_CareRiskLevelList> riskLevels = new List<Client_CareRiskLevelList>();
                 returnStatus = false;
                 returnErrorMessage = ex.Message;
-                return Client_CareList;
+                return riskLevels;
             }
         }
 
@@ -603,10 +600,10 @@ namespace appBLL
             try
             {
                 bool myreturnStatus = true;
-                string myretunErrorMessage = "";
+                string myreturnErrorMessage = "";
 
-                ReadxlsSheetPOI(pathin, mimetype, Name_ID, out myreturnStatus, out myretunErrorMessage);
-                returnErrorMessage = myretunErrorMessage;
+                ReadxlsSheetPOI(pathin, mimetype, Name_ID, out myreturnStatus, out myreturnErrorMessage);
+                returnErrorMessage = myreturnErrorMessage;
                 returnStatus = myreturnStatus;
                 return "OK";
             }
@@ -625,26 +622,26 @@ namespace appBLL
             string col3 = "";
             string col4 = "";
             bool myreturnStatus = true;
-            string myretunErrorMessage = "";
-            int X = 0;
+            string myreturnErrorMessage = "";
+            int column = 0;
             int i = 0;
             try
             {
-                DataTable dtTable = default(DataTable);
-                HSSFWorkbook wk;
+                DataTable dtTable;
+                HSSFWorkbook workbook;
                 using (var fs = new FileStream(pathin, FileMode.Open, FileAccess.Read))
                 {
-                    wk = new HSSFWorkbook(fs);
+                    workbook = new HSSFWorkbook(fs);
                 }
-                HSSFFormulaEvaluator eval = new HSSFFormulaEvaluator(wk);
+                HSSFFormulaEvaluator evaluator = new HSSFFormulaEvaluator(workbook);
 
                 // read the entire workbook
-                int shetcount = wk.NumberOfSheets;
-                for (int varSuper = 0; varSuper < shetcount; varSuper++)
+                int sheetCount = workbook.NumberOfSheets;
+                for (int iSheet = 0; iSheet < sheetCount; iSheet++)
                 {
-                    ISheet mySheettt = wk.GetSheetAt(varSuper);
+                    ISheet sheet = workbook.GetSheetAt(iSheet);
 
-                    IEnumerator rowss = mySheettt.GetRowEnumerator();
+                    IEnumerator rows = sheet.GetRowEnumerator();
                     dtTable = new DataTable();
                     int jx = 0;
                     for (jx = 0; jx <= 19; jx++)
@@ -652,9 +649,9 @@ namespace appBLL
                         dtTable.Columns.Add(Convert.ToChar(65 + jx).ToString());
                     }
 
-                    while (rowss.MoveNext())
+                    while (rows.MoveNext())
                     {
-                        var row = (NPOI.HSSF.UserModel.HSSFRow)rowss.Current;
+                        var row = (NPOI.HSSF.UserModel.HSSFRow)rows.Current;
                         DataRow dataRow = dtTable.NewRow();
                         // read each column in that row
                         for (i = 0; i < row.LastCellNum && i < dtTable.Columns.Count; i++)
@@ -690,7 +687,7 @@ namespace appBLL
                                     dataRow[i] = cell.ErrorCellValue;
                                     break;
                                 case CellType.Formula:
-                                    dataRow[i] = eval.EvaluateInCell(cell).ToString();
+                                    dataRow[i] = evaluator.EvaluateInCell(cell).ToString();
                                     break;
                                 default:
                                     dataRow[i] = "=" + cell.CellFormula;
@@ -704,16 +701,16 @@ namespace appBLL
                     foreach (DataRow dataRow in dtTable.Rows)
                     {
                         int foundcol = 0;
-                        X = 0;
-                        foreach (var vehicle in dataRow.ItemArray)
+                        column = 0;
+                        foreach (var cellValue in dataRow.ItemArray)
                         {
-                            if (X == 0)
-                                col1 = vehicle.ToString();
-                            if (X == 1)
-                                col2 = vehicle.ToString();
-                            if (X == 2)
+                            if (column == 0)
+                                col1 = cellValue.ToString();
+                            if (column == 1)
+                                col2 = cellValue.ToString();
+                            if (column == 2)
                             {
-                                col3 = vehicle.ToString();
+                                col3 = cellValue.ToString();
                                 if (!UtilitiesBLL.IsValidDate(col3))
                                 {
                                     col3 = Convert.ToDateTime("01/01/1858").ToString();
@@ -730,9 +727,9 @@ namespace appBLL
                                     }
                                 }
                             }
-                            if (X == 3)
+                            if (column == 3)
                             {
-                                col4 = vehicle.ToString();
+                                col4 = cellValue.ToString();
                                 if (!UtilitiesBLL.IsValidDate(col4))
                                 {
                                     col4 = Convert.ToDateTime("01/01/1858").ToString();
@@ -750,7 +747,7 @@ namespace appBLL
                                 }
                             }
 
-                            X = X + 1;
+                            column = column + 1;
                             foundcol = foundcol + 1;
                             if (foundcol > 20)
                             {
@@ -758,7 +755,7 @@ namespace appBLL
                             }
                         }
 
-                        InsertScriptPOI(Name_ID, col1, col2, col3, col4, out myreturnStatus, out myretunErrorMessage);
+                        InsertScriptPOI(Name_ID, col1, col2, col3, col4, out myreturnStatus, out myreturnErrorMessage);
                         if (!myreturnStatus)
                         {
                             break;
@@ -770,7 +767,7 @@ namespace appBLL
                     }
                 }
                 returnStatus = myreturnStatus;
-                returnErrorMessage = myretunErrorMessage;
+                returnErrorMessage = myreturnErrorMessage;
                 return;
             }
             catch (Exception ex)
@@ -787,29 +784,29 @@ namespace appBLL
             {
                 StringBuilder sb = new StringBuilder();
                 Client_CareEFDatabase context = new Client_CareEFDatabase();
-                appMODEL.Client_CareEF vehicleinfo = new appMODEL.Client_CareEF();
-                vehicleinfo.Case_Manager = col1;
-                vehicleinfo.Nature_of_Care = col2;
-                vehicleinfo.Name_ID = Name_ID;
-                DateTime momentValue;
-                if (DateTime.TryParse(col3, out momentValue))
+                appMODEL.Client_CareEF client_CareEF = new appMODEL.Client_CareEF();
+                client_CareEF.Case_Manager = col1;
+                client_CareEF.Nature_of_Care = col2;
+                client_CareEF.Name_ID = Name_ID;
+                DateTime dateResult;
+                if (DateTime.TryParse(col3, out dateResult))
                 {
-                    vehicleinfo.First_Date_of_Episode = Convert.ToDateTime(col3);
+                    client_CareEF.First_Date_of_Episode = Convert.ToDateTime(col3);
                 }
                 else
                 {
-                    vehicleinfo.First_Date_of_Episode = null;
+                    client_CareEF.First_Date_of_Episode = null;
                 }
-                if (DateTime.TryParse(col4, out momentValue))
+                if (DateTime.TryParse(col4, out dateResult))
                 {
-                    vehicleinfo.Discharge_Date = Convert.ToDateTime(col4);
+                    client_CareEF.Discharge_Date = Convert.ToDateTime(col4);
                 }
                 else
                 {
-                    vehicleinfo.Discharge_Date = null;
+                    client_CareEF.Discharge_Date = null;
                 }
 
-                context.Client_Care.Add(vehicleinfo);
+                context.Client_Care.Add(client_CareEF);
                 context.SaveChanges();
                 var returnMessagesList = new List<string>();
                 returnMessagesList.Add("Client_Care has been added.");
@@ -918,8 +915,8 @@ namespace appBLL
 
         public String Client_CareSearchPDF(appMODEL.Client_Care SearchValues, long currentPageNumber, long pageSize, string sortBy, string sortAscendingDescending, out long totalRows, out long totalPages, out bool returnStatus, out string returnErrorMessage)
         {
-            long somevalue = -1;
-            long somevalueread = pageSize;
+            long total = -1;
+            long linesPerPage = pageSize;
             try
             {
                 totalPages = 0;
@@ -1001,28 +998,28 @@ namespace appBLL
                         AltColorRow = "#ebeff2";
 
                     }
-                    appMODEL.Client_Care workerObjt = new appMODEL.Client_Care();
-                    workerObjt.EOC_ID = (dt.Rows[i]["EOC_ID"] != DBNull.Value ? Convert.ToInt64(dt.Rows[i]["EOC_ID"]) : 0);
-                    workerObjt.Case_Manager = (dt.Rows[i]["Case_Manager"] != DBNull.Value ? dt.Rows[i]["Case_Manager"].ToString() : "");
-                    workerObjt.Nature_of_Care = (dt.Rows[i]["Nature_of_Care"] != DBNull.Value ? dt.Rows[i]["Nature_of_Care"].ToString() : "");
+                    appMODEL.Client_Care item = new appMODEL.Client_Care();
+                    item.EOC_ID = (dt.Rows[i]["EOC_ID"] != DBNull.Value ? Convert.ToInt64(dt.Rows[i]["EOC_ID"]) : 0);
+                    item.Case_Manager = (dt.Rows[i]["Case_Manager"] != DBNull.Value ? dt.Rows[i]["Case_Manager"].ToString() : "");
+                    item.Nature_of_Care = (dt.Rows[i]["Nature_of_Care"] != DBNull.Value ? dt.Rows[i]["Nature_of_Care"].ToString() : "");
                     if (dt.Rows[i]["First_Date_of_Episode"] == DBNull.Value)
                     {
-                        workerObjt.First_Date_of_Episode = DateTime.MinValue;
+                        item.First_Date_of_Episode = DateTime.MinValue;
                     }
                     else
                     {
-                        workerObjt.First_Date_of_Episode = Convert.ToDateTime(dt.Rows[i]["First_Date_of_Episode"]);
+                        item.First_Date_of_Episode = Convert.ToDateTime(dt.Rows[i]["First_Date_of_Episode"]);
                     }
                     if (dt.Rows[i]["Discharge_Date"] == DBNull.Value)
                     {
-                        workerObjt.Discharge_Date = DateTime.MinValue;
+                        item.Discharge_Date = DateTime.MinValue;
                     }
                     else
                     {
-                        workerObjt.Discharge_Date = Convert.ToDateTime(dt.Rows[i]["Discharge_Date"]);
+                        item.Discharge_Date = Convert.ToDateTime(dt.Rows[i]["Discharge_Date"]);
                     }
-                    somevalue++;
-                    if (somevalue == somevalueread)
+                    total++;
+                    if (total == linesPerPage)
                     {
                         PDFinformation += "</table>";
                         PDFinformation += "<np />";
@@ -1065,7 +1062,7 @@ namespace appBLL
                         PDFinformation += "</table>";
 
                         PDFinformation += "<TABLE border='0'>";
-                        somevalue = 0;
+                        total = 0;
                     }
                     // Table cell
 
@@ -1078,31 +1075,31 @@ namespace appBLL
 
                     PDFinformation += "<td width='12%' align='left'> ";
                     PDFinformation += " <div align='left' style='font-weight: normal; font-family: Arial; font-size: 8px;'> ";
-                    PDFinformation = PDFinformation + workerObjt.EOC_ID;
+                    PDFinformation = PDFinformation + item.EOC_ID;
                     PDFinformation += " </div> ";
                     PDFinformation += "</td>";
 
                     PDFinformation += "<td width='22%' align='left'> ";
                     PDFinformation += " <div align='left' style='font-weight: normal; font-family: Arial; font-size: 8px;'> ";
-                    PDFinformation += System.Net.WebUtility.HtmlEncode(workerObjt.Case_Manager);
+                    PDFinformation += System.Net.WebUtility.HtmlEncode(item.Case_Manager);
                     PDFinformation += " </div> ";
                     PDFinformation += "</td>";
 
                     PDFinformation += "<td width='22%' align='left'> ";
                     PDFinformation += " <div align='left' style='font-weight: normal; font-family: Arial; font-size: 8px;'> ";
-                    PDFinformation += System.Net.WebUtility.HtmlEncode(workerObjt.Nature_of_Care);
+                    PDFinformation += System.Net.WebUtility.HtmlEncode(item.Nature_of_Care);
                     PDFinformation += " </div> ";
                     PDFinformation += "</td>";
 
                     PDFinformation += "<td width='21%' align='center'> ";
                     PDFinformation += " <div align='center' style='font-weight: normal; font-family: Arial; font-size: 8px;'> ";
-                    PDFinformation += UtilitiesBLL.FormatDate(workerObjt.First_Date_of_Episode);
+                    PDFinformation += UtilitiesBLL.FormatDate(item.First_Date_of_Episode);
                     PDFinformation += " </div> ";
                     PDFinformation += "</td>";
 
                     PDFinformation += "<td width='23%' align='center'> ";
                     PDFinformation += " <div align='center' style='font-weight: normal; font-family: Arial; font-size: 8px;'> ";
-                    PDFinformation += UtilitiesBLL.FormatDate(workerObjt.Discharge_Date);
+                    PDFinformation += UtilitiesBLL.FormatDate(item.Discharge_Date);
                     PDFinformation += " </div> ";
                     PDFinformation += "</td>";
 
@@ -1185,7 +1182,7 @@ namespace appBLL
             PropertyInfo[] properties = elementType.GetProperties();
             if (properties.Length == 0)
                 return null;
-            DataSet dstable = new DataSet();
+            DataSet dataSet = new DataSet();
             // add columns
             DataTable table = new DataTable();
             DataColumn[] columns = new DataColumn[properties.Length];
@@ -1196,13 +1193,13 @@ namespace appBLL
             foreach (T element in list)
             {
                 DataRow row = table.NewRow();
-                PropertyInfo[] value = element.GetType().GetProperties();
-                for (int i = 0; i < value.Length; i++)
-                    row[i] = value[i].GetValue(element, null);
+                PropertyInfo[] elementProperties = element.GetType().GetProperties();
+                for (int i = 0; i < elementProperties.Length; i++)
+                    row[i] = elementProperties[i].GetValue(element, null);
                 table.Rows.Add(row);
             }
-            dstable.Tables.Add(table);
-            return dstable;
+            dataSet.Tables.Add(table);
+            return dataSet;
         }
 
         public DataTable CreateDataTable<T>(List<T> list)
@@ -1213,7 +1210,7 @@ namespace appBLL
             PropertyInfo[] properties = elementType.GetProperties();
             if (properties.Length == 0)
                 return null;
-            DataSet dstable = new DataSet();
+            DataSet dataSet = new DataSet();
             // add columns
             DataTable table = new DataTable();
             DataColumn[] columns = new DataColumn[properties.Length];
@@ -1224,9 +1221,9 @@ namespace appBLL
             foreach (T element in list)
             {
                 DataRow row = table.NewRow();
-                PropertyInfo[] value = element.GetType().GetProperties();
-                for (int i = 0; i < value.Length; i++)
-                    row[i] = value[i].GetValue(element, null);
+                PropertyInfo[] elementProperties = element.GetType().GetProperties();
+                for (int i = 0; i < elementProperties.Length; i++)
+                    row[i] = elementProperties[i].GetValue(element, null);
                 table.Rows.Add(row);
             }
             return table;

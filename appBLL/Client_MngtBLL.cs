@@ -187,10 +187,10 @@ namespace appBLL
 						}
 
 
-				long tempTotalRows;
+				long remainder;
 				totalPages = 0;
-				long mod = Math.DivRem(totalResults, pageSize, out tempTotalRows);
-				if (Convert.ToInt32(tempTotalRows) > 0) totalPages = Convert.ToInt64(totalResults / pageSize) + 1;
+				Math.DivRem(totalResults, pageSize, out remainder);
+				if (remainder > 0) totalPages = Convert.ToInt64(totalResults / pageSize) + 1;
 				else
 					totalPages = Convert.ToInt64(totalResults / pageSize);
 				totalRows = totalResults;
@@ -387,45 +387,45 @@ namespace appBLL
         {
             try
             {
-                StringBuilder includeFileSQL = new StringBuilder();
+                StringBuilder sb = new StringBuilder();
 
-                includeFileSQL.Append("SELECT CM_ID FROM Client_Mngt ");
-                includeFileSQL.Append(" WHERE Discipline = @Name ");
+                sb.Append("SELECT CM_ID FROM Client_Mngt ");
+                sb.Append(" WHERE Discipline = @Name ");
                 if (vehicleID > 0)
                 {
-                    includeFileSQL.Append(" AND CM_ID <> @VEHICLE_ID");
+                    sb.Append(" AND CM_ID <> @VEHICLE_ID");
                 }
 
-                string cmdTextIncludeFile = includeFileSQL.ToString();
+                string sqlSelectString = sb.ToString();
 
                 UtilitiesBLL utilities = new UtilitiesBLL();
-                SqlConnection AttachIncludeConnection = utilities.CreateConnectionRMSPROD(out returnStatus, out returnErrorMessage);
+                SqlConnection cnnNewConnection = utilities.CreateConnectionRMSPROD(out returnStatus, out returnErrorMessage);
 
-                SqlCommand cmdIncludeFile = new SqlCommand();
+                SqlCommand cmdSqlQuery = new SqlCommand();
 
-                cmdIncludeFile.CommandType = CommandType.Text;
-                cmdIncludeFile.Connection = AttachIncludeConnection;
-                cmdIncludeFile.CommandText = cmdTextIncludeFile;
+                cmdSqlQuery.CommandType = CommandType.Text;
+                cmdSqlQuery.Connection = cnnNewConnection;
+                cmdSqlQuery.CommandText = sqlSelectString;
 
                 SqlParameter parameterVEHICLE_Name = new SqlParameter("@Name", SqlDbType.VarChar);
                 parameterVEHICLE_Name.Value = vehicleName;
-                cmdIncludeFile.Parameters.Add(parameterVEHICLE_Name);
+                cmdSqlQuery.Parameters.Add(parameterVEHICLE_Name);
                 if (vehicleID > 0)
                 {
                     SqlParameter parameterVEHICLE_ID = new SqlParameter("@VEHICLE_ID", SqlDbType.BigInt);
                     parameterVEHICLE_ID.Value = vehicleID;
-                    cmdIncludeFile.Parameters.Add(parameterVEHICLE_ID);
+                    cmdSqlQuery.Parameters.Add(parameterVEHICLE_ID);
                 }
 
                 Boolean output = false;
 
-                IDataReader resultsIncludeFile = cmdIncludeFile.ExecuteReader();
+                IDataReader reader = cmdSqlQuery.ExecuteReader();
 
-                if (resultsIncludeFile.Read())
+                if (reader.Read())
                 {
                     output = true;
                 }
-                AttachIncludeConnection.Close();
+                cnnNewConnection.Close();
 
                 returnStatus = true;
                 returnErrorMessage = "";
@@ -447,7 +447,7 @@ namespace appBLL
             {
                 returnPageNumber = -1;
                 returnRowNumber = -2;
-                StringBuilder includeFileSQL = new StringBuilder();
+                StringBuilder sb = new StringBuilder();
                 FormatScriptData(ref scriptInformation, out returnStatus, out returnErrorMessage);
                 bool validated =  ValidateScript(scriptInformation, out returnMessages, out returnStatus, out returnErrorMessage);
                 if (!validated)
@@ -457,17 +457,17 @@ namespace appBLL
                     return scriptInformation;
                 }
                 Client_MngtEFDatabase ctx = new Client_MngtEFDatabase();
-                Client_MngtEF scrEF = new Client_MngtEF();
-				scrEF.Discipline = scriptInformation.Discipline;
-				scrEF.Client_Status = scriptInformation.Client_Status;
-				scrEF.First_Date_of_Contact = scriptInformation.First_Date_of_Contact;
-				scrEF.Discharge_Date = scriptInformation.Discharge_Date;
-				scrEF.EOC_ID = scriptInformation.EOC_ID;
+                Client_MngtEF client_MngtEF = new Client_MngtEF();
+				client_MngtEF.Discipline = scriptInformation.Discipline;
+				client_MngtEF.Client_Status = scriptInformation.Client_Status;
+				client_MngtEF.First_Date_of_Contact = scriptInformation.First_Date_of_Contact;
+				client_MngtEF.Discharge_Date = scriptInformation.Discharge_Date;
+				client_MngtEF.EOC_ID = scriptInformation.EOC_ID;
 
-                ctx.Client_Mngt.Add(scrEF);
+                ctx.Client_Mngt.Add(client_MngtEF);
                 ctx.SaveChanges();
 
-                scriptInformation.CM_ID = scrEF.CM_ID;
+                scriptInformation.CM_ID = client_MngtEF.CM_ID;
 
                 List<string> returnMessagesToAdd = new List<string>();
                 returnMessagesToAdd.Add("Client_Mngt has been added.");
@@ -503,7 +503,7 @@ namespace appBLL
             {
                 returnPageNumber = -1;
                 returnRowNumber = -2;
-                StringBuilder includeFileSQL = new StringBuilder();
+                StringBuilder sb = new StringBuilder();
                 string returnErrorMessage;
                 FormatScriptData(ref scriptInformation, out returnStatus, out returnErrorMessage);
                 bool validated = ValidateScript(scriptInformation, out returnMessages, out returnStatus, out returnErrorMessage);
@@ -520,11 +520,11 @@ namespace appBLL
                 }
                 Client_MngtEFDatabase ctx = new Client_MngtEFDatabase();
 
-                Client_MngtEF scrEF = ctx.Client_Mngt.Find(scriptInformation.CM_ID);
-				scrEF.Discipline = scriptInformation.Discipline;
-				scrEF.Client_Status = scriptInformation.Client_Status;
-				scrEF.First_Date_of_Contact = scriptInformation.First_Date_of_Contact;
-				scrEF.Discharge_Date = scriptInformation.Discharge_Date;
+                Client_MngtEF client_MngtEF = ctx.Client_Mngt.Find(scriptInformation.CM_ID);
+				client_MngtEF.Discipline = scriptInformation.Discipline;
+				client_MngtEF.Client_Status = scriptInformation.Client_Status;
+				client_MngtEF.First_Date_of_Contact = scriptInformation.First_Date_of_Contact;
+				client_MngtEF.Discharge_Date = scriptInformation.Discharge_Date;
 
                 ctx.SaveChanges();
 
@@ -559,12 +559,12 @@ namespace appBLL
             {
                 returnPageNumber = -1;
                 returnRowNumber = -2;
-                StringBuilder includeFileSQL = new StringBuilder();
+                StringBuilder sb = new StringBuilder();
 
                 Client_MngtEFDatabase ctx = new Client_MngtEFDatabase();
 
-                Client_MngtEF scrEF = ctx.Client_Mngt.Find(scriptInformation.CM_ID);
-                ctx.Client_Mngt.Remove(scrEF);
+                Client_MngtEF client_MngtEF = ctx.Client_Mngt.Find(scriptInformation.CM_ID);
+                ctx.Client_Mngt.Remove(client_MngtEF);
                 ctx.SaveChanges();
 
                 List<string> returnMessagesToAdd = new List<string>();
@@ -598,22 +598,22 @@ namespace appBLL
             {
                 returnPageNumber = -1;
                 returnRowNumber = -2;
-                StringBuilder includeFileSQL = new StringBuilder();
+                StringBuilder sb = new StringBuilder();
 
-                string cmdTextUser = includeFileSQL.ToString();
+                string sqlDelString = sb.ToString();
 
                 int i = 0;
                 Client_MngtEFDatabase ctx = new Client_MngtEFDatabase();
-                foreach (long key in scriptInformation.PK_IDD)
+                foreach (long PK_ID in scriptInformation.PK_IDD)
                 {
-                    string stringIn = scriptInformation.CheckBoxx[i];
-                    if (stringIn == "on")
+                    string strCheckBox = scriptInformation.CheckBoxx[i];
+                    if (strCheckBox == "on")
                     {
 
-                        Client_MngtEF scrEF = ctx.Client_Mngt.Find(scriptInformation.PK_IDD[i]);
-                        ctx.Client_Mngt.Remove(scrEF);
-                        cmdTextUser = "";
-                        includeFileSQL = new StringBuilder();
+                        Client_MngtEF client_MngtEF = ctx.Client_Mngt.Find(scriptInformation.PK_IDD[i]);
+                        ctx.Client_Mngt.Remove(client_MngtEF);
+                        sqlDelString = "";
+                        sb = new StringBuilder();
                     }
                     i++;
                 }
@@ -652,34 +652,34 @@ namespace appBLL
                 script.Append("SELECT Worker_ID, LastName FROM WORKER ORDER BY LastName");
                 cmdText = script.ToString();
                 UtilitiesBLL utilities = new UtilitiesBLL();
-                SqlConnection AttachConnection = utilities.CreateConnectionRMSPROD(out returnStatus, out returnErrorMessage);
+                SqlConnection cnnNewConnection = utilities.CreateConnectionRMSPROD(out returnStatus, out returnErrorMessage);
                 SqlCommand cmdScript = new SqlCommand();
                 cmdScript.CommandType = CommandType.Text;
-                cmdScript.Connection = AttachConnection;
+                cmdScript.Connection = cnnNewConnection;
                 cmdScript.CommandText = cmdText;
-                List<Client_MngtRiskLevelList> Client_MngtList = new List<Client_MngtRiskLevelList>();
+                List<Client_MngtRiskLevelList> riskLevels = new List<Client_MngtRiskLevelList>();
                 IDataReader resultsScript = cmdScript.ExecuteReader();
                 while (resultsScript.Read())
                 {
-                    Client_MngtRiskLevelList Client_MngtA = new Client_MngtRiskLevelList();
-                    Client_MngtA.RiskLevelID = Convert.ToInt64(resultsScript["Worker_ID"]);
-                    Client_MngtA.RiskLevelName = Convert.ToString(resultsScript["LastName"]);
-                    Client_MngtList.Add(Client_MngtA);
+                    Client_MngtRiskLevelList riskLevel = new Client_MngtRiskLevelList();
+                    riskLevel.RiskLevelID = Convert.ToInt64(resultsScript["Worker_ID"]);
+                    riskLevel.RiskLevelName = Convert.ToString(resultsScript["LastName"]);
+                    riskLevels.Add(riskLevel);
                 }
-                AttachConnection.Close();
+                cnnNewConnection.Close();
                 returnStatus = true;
                 returnErrorMessage = "";
 
-                return Client_MngtList;
+                return riskLevels;
             }
             catch (Exception ex)
             {
-                List<Client_MngtRiskLevelList> Client_MngtList = new List<Client_MngtRiskLevelList>();
+                List<Client_MngtRiskLevelList> riskLevels = new List<Client_MngtRiskLevelList>();
 
                 returnStatus = false;
                 returnErrorMessage = ex.Message;
 
-                return Client_MngtList;
+                return riskLevels;
             }
 
 
@@ -745,7 +745,7 @@ namespace appBLL
                         int columCount = 20;
                         for (c = 0; c < columCount; c++)
                         {
-                            dt.Columns.Add(Convert.ToChar(((Convert.ToInt32(65) + c))).ToString());
+                            dt.Columns.Add(Convert.ToChar(65 + c).ToString());
                         }
                         System.Data.DataSet dsReturn = new System.Data.DataSet();
                         no_rows = 0;
@@ -858,7 +858,7 @@ namespace appBLL
                                 }
                                 p++;
                                 i++;
-                                if (i > 20)
+                                if (i > columCount)
                                 {
                                     break;
                                 }
@@ -894,33 +894,33 @@ namespace appBLL
         {
             try
             {
-                StringBuilder includeFileSQL = new StringBuilder();
+                StringBuilder sb = new StringBuilder();
                 DateTime dateResult;
                 Client_MngtEFDatabase ctx = new Client_MngtEFDatabase();
 
-                Client_MngtEF scrEF = new Client_MngtEF();
-                scrEF.Discipline = col1;
-                scrEF.Client_Status = col2;
-                scrEF.EOC_ID = EOC_ID;
+                Client_MngtEF client_MngtEF = new Client_MngtEF();
+                client_MngtEF.Discipline = col1;
+                client_MngtEF.Client_Status = col2;
+                client_MngtEF.EOC_ID = EOC_ID;
                 if (DateTime.TryParse(col3, out dateResult))
                 {
-                    scrEF.First_Date_of_Contact = Convert.ToDateTime(col3);
+                    client_MngtEF.First_Date_of_Contact = Convert.ToDateTime(col3);
                 }
                 else
                 {
-                    scrEF.First_Date_of_Contact = null;
+                    client_MngtEF.First_Date_of_Contact = null;
                 }
                 if (DateTime.TryParse(col4, out dateResult))
                 {
-                    scrEF.Discharge_Date = Convert.ToDateTime(col4);
+                    client_MngtEF.Discharge_Date = Convert.ToDateTime(col4);
                 }
                 else
                 {
-                    scrEF.Discharge_Date = null;
+                    client_MngtEF.Discharge_Date = null;
                 }
 
 
-                ctx.Client_Mngt.Add(scrEF);
+                ctx.Client_Mngt.Add(client_MngtEF);
                 ctx.SaveChanges();
 
 
@@ -947,36 +947,36 @@ namespace appBLL
         {
             try
             {
-                StringBuilder includeFileSQL = new StringBuilder();
+                StringBuilder sb = new StringBuilder();
                 UtilitiesBLL utilities = new UtilitiesBLL();
-                SqlConnection AttachIncludeConnection = utilities.CreateConnectionRMSPROD(out returnStatus, out returnErrorMessage);
-                includeFileSQL.Append("INSERT INTO Client_Mngt ( ");
+                SqlConnection cnnNewConnection = utilities.CreateConnectionRMSPROD(out returnStatus, out returnErrorMessage);
+                sb.Append("INSERT INTO Client_Mngt ( ");
                 
-                includeFileSQL.Append(" Discipline, Client_Status, ");
-                includeFileSQL.Append(" First_Date_of_Contact, Discharge_Date) VALUES (");
-                includeFileSQL.Append(" @Colum1, @Colum2, ");
-                includeFileSQL.Append(" @Colum3, @Colum4)");
-                string cmdTextIncludeFile = includeFileSQL.ToString();
-                SqlCommand cmdIncludeFile = new SqlCommand();
-                cmdIncludeFile.CommandType = CommandType.Text;
-                cmdIncludeFile.Connection = AttachIncludeConnection;
-                cmdIncludeFile.CommandText = cmdTextIncludeFile;
+                sb.Append(" Discipline, Client_Status, ");
+                sb.Append(" First_Date_of_Contact, Discharge_Date) VALUES (");
+                sb.Append(" @Colum1, @Colum2, ");
+                sb.Append(" @Colum3, @Colum4)");
+                string sqlInsStr = sb.ToString();
+                SqlCommand cmdClient_Mngt = new SqlCommand();
+                cmdClient_Mngt.CommandType = CommandType.Text;
+                cmdClient_Mngt.Connection = cnnNewConnection;
+                cmdClient_Mngt.CommandText = sqlInsStr;
 
-                SqlParameter parameterEffFromDate = new SqlParameter("@Colum1", SqlDbType.VarChar);
-                parameterEffFromDate.Value = col1;
-                cmdIncludeFile.Parameters.Add(parameterEffFromDate);
-                SqlParameter parameterEffToDate = new SqlParameter("@Colum2", SqlDbType.VarChar);
-                parameterEffToDate.Value = col2;
-                cmdIncludeFile.Parameters.Add(parameterEffToDate);
-                SqlParameter parameterdateAppointed = new SqlParameter("@Colum3", SqlDbType.DateTime);
-                parameterdateAppointed.Value = col3;
-                cmdIncludeFile.Parameters.Add(parameterdateAppointed);
-                SqlParameter parameterdateHerfin = new SqlParameter("@Colum4", SqlDbType.DateTime);
-                parameterdateHerfin.Value = col4;
-                cmdIncludeFile.Parameters.Add(parameterdateHerfin);
+                SqlParameter parameterColum1 = new SqlParameter("@Colum1", SqlDbType.VarChar);
+                parameterColum1.Value = col1;
+                cmdClient_Mngt.Parameters.Add(parameterColum1);
+                SqlParameter parameterColum2 = new SqlParameter("@Colum2", SqlDbType.VarChar);
+                parameterColum2.Value = col2;
+                cmdClient_Mngt.Parameters.Add(parameterColum2);
+                SqlParameter parameterColum3 = new SqlParameter("@Colum3", SqlDbType.DateTime);
+                parameterColum3.Value = col3;
+                cmdClient_Mngt.Parameters.Add(parameterColum3);
+                SqlParameter parameterColum4 = new SqlParameter("@Colum4", SqlDbType.DateTime);
+                parameterColum4.Value = col4;
+                cmdClient_Mngt.Parameters.Add(parameterColum4);
 
-                cmdIncludeFile.ExecuteNonQuery();
-                AttachIncludeConnection.Close();
+                cmdClient_Mngt.ExecuteNonQuery();
+                cnnNewConnection.Close();
 
 
                 List<string> returnMessagesToAdd = new List<string>();
@@ -1018,11 +1018,11 @@ namespace appBLL
                 DataTable dt = this.CreateDataTable(Client_MngtList);
 
                 UtilitiesBLL utilities = new UtilitiesBLL();
-                string[] hiddenList = { "CM_ID", "Discipline", "Client_Status", "First_Date_of_Contact", "Discharge_Date" };
-                string[] dateList = { "CM_ID", "Discipline", "Client_Status", "First_Date_of_Contact", "Discharge_Date" };
+                string[] displayColumns = { "CM_ID", "Discipline", "Client_Status", "First_Date_of_Contact", "Discharge_Date" };
+                string[] displayNames = { "CM_ID", "Discipline", "Client_Status", "First_Date_of_Contact", "Discharge_Date" };
 
 
-                mStreamReturn = utilities.TableToXLSms(dt, hiddenList, dateList, true, "c:/AP/Client_MngtList.xls");
+                mStreamReturn = utilities.TableToXLSms(dt, displayColumns, displayNames, true, "c:/AP/Client_MngtList.xls");
                 returnErrorMessage = "";
                 returnStatus = true;
                 return mStreamReturn;
@@ -1044,8 +1044,8 @@ namespace appBLL
             {
                 totalPages = 0;
                 totalRows = 0;
-                long pagePDF = -1;
-                long reccount = pageSize;
+                long total = -1;
+                long linesPerPage = pageSize;
                 pageSize = -1;
                 string returnvalue = "";
                 string bgcol = "#D3DCE5";
@@ -1113,8 +1113,8 @@ namespace appBLL
 					if (dt.Rows[i]["First_Date_of_Contact"] == DBNull.Value) { appClient_Mngt.First_Date_of_Contact =  DateTime.MinValue; } else { appClient_Mngt.First_Date_of_Contact = Convert.ToDateTime(dt.Rows[i]["First_Date_of_Contact"]); }
 					if (dt.Rows[i]["Discharge_Date"] == DBNull.Value) { appClient_Mngt.Discharge_Date =  DateTime.MinValue; } else { appClient_Mngt.Discharge_Date = Convert.ToDateTime(dt.Rows[i]["Discharge_Date"]); }
                     //FIELDS
-                    pagePDF++;
-                    if (pagePDF == reccount)
+                    total++;
+                    if (total == linesPerPage)
                     {
                         returnvalue += "</table>";
                         returnvalue += "<np />";
@@ -1148,7 +1148,7 @@ namespace appBLL
                         returnvalue += "</tr>";
                         returnvalue += "</table>";
                         returnvalue += "<TABLE border='0'>";
-                        pagePDF = 0;
+                        total = 0;
                     }                    
                     returnvalue += "<tr bgcolor='" + bgcol + "' >";
                     returnvalue += "<td width='12%' align='left'> ";

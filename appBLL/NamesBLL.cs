@@ -134,7 +134,6 @@ namespace appBLL
 
                 }
 
-                var q3 = k;
 
 
                 if (sortBy == "FirstCol")
@@ -177,7 +176,7 @@ namespace appBLL
 
                 List<Names> NamesSearchListx = new List<Names>();
                 Names NamesSearchx;
-                foreach (var item in q3)
+                foreach (var item in k)
                 {
                     NamesSearchx = new Names();
                     NamesSearchx.Name_ID = item.Name_ID;
@@ -912,7 +911,7 @@ namespace appBLL
                             iCtr++;
                         
                         iCol1++;
-                        if (iCol1 > 20)
+                        if (iCol1 > iCols2)
                         {
                             break;
                         }
@@ -1103,15 +1102,15 @@ namespace appBLL
                 dtShowUploadedFile = CreateDataTable(Lists);
 
 
-                var UtilitiesBLL = new UtilitiesBLL();
+                var utilitiesBLL = new UtilitiesBLL();
 
-                string[] arrHeaders = new string[5] { "Name_ID", "Lastname"
+                string[] arrColumns = new string[5] { "Name_ID", "Lastname"
                         , "Firstname", "Date_of_Birth", "Update_Date"};
-                string[] Tables = new string[5] { "Name_ID", "Lastname"
+                string[] arrHeaders = new string[5] { "Name_ID", "Lastname"
                         , "Firstname", "Date_of_Birth", "Update_Date" };
 
 
-                ms = UtilitiesBLL.TableToXLSms(dtShowUploadedFile, arrHeaders, Tables, true, "c:/AP/NamesList.xls");
+                ms = utilitiesBLL.TableToXLSms(dtShowUploadedFile, arrColumns, arrHeaders, true, "c:/AP/NamesList.xls");
 
                 returnErrorMessage = "";
                 returnStatus = true;

@@ -57,22 +57,22 @@ namespace appBLL
                 // Navigation properties stay unloaded; the projection below reads only three
                 // columns.
                 db.Configuration.LazyLoadingEnabled = false;
-                var x = (from s in db.WORKER select s);
+                var query = (from s in db.WORKER select s);
 
                 // A null search string skips the filter and returns every worker.
                 if (SearchValues.GlobalSearchString != null)
                 {
                     // Both sides are upper-cased, so the last-name match ignores case.
-                    x = x.Where(c => 
+                    query = query.Where(c => 
                            c.LastName.ToUpper().Contains(SearchValues.GlobalSearchString.ToUpper().Trim())
                         );
                 }
 
-                var y = (from c in x select new { c.WORKER_ID, c.FirstName, c.LastName});
+                var workers = (from c in query select new { c.WORKER_ID, c.FirstName, c.LastName});
 
                 // The count is taken on the filtered rows, so totalRows reflects the search, not
                 // the whole table.
-                int count = y.Count();
+                int count = workers.Count();
 
                 // Any text starting with "desc", in any case and with surrounding spaces, sorts
                 // descending; null or anything else sorts ascending.
@@ -81,15 +81,15 @@ namespace appBLL
                 // Only these fixed column names and the two direction words reach the dynamic
                 // OrderBy string. An unknown sortBy sorts by last name.
                 if (sortBy == "FirstCol")
-                    y = y.OrderBy("WORKER_ID " + sortDirection);
+                    workers = workers.OrderBy("WORKER_ID " + sortDirection);
 
                 else  if (sortBy == "SecondCol")
-                    y = y.OrderBy("LastName " + sortDirection);
+                    workers = workers.OrderBy("LastName " + sortDirection);
 
                 else if (sortBy == "ThirdCol")
-                    y = y.OrderBy("FirstName " + sortDirection);
+                    workers = workers.OrderBy("FirstName " + sortDirection);
                 else
-                    y = y.OrderBy("LastName " + sortDirection);
+                    workers = workers.OrderBy("LastName " + sortDirection);
 
 
                 totalPages = 0;
@@ -113,8 +113,8 @@ namespace appBLL
 
                 List<WORKER> returnRows = new List<WORKER>();
 
-                // Enumerating the requested page of y runs the sorted query against the database.
-                foreach (var s in y.Skip((Convert.ToInt32(currentPageNumber) - 1) * Convert.ToInt32(pageSize)).Take(Convert.ToInt32(pageSize)))
+                // Enumerating the requested page of workers runs the sorted query against the database.
+                foreach (var s in workers.Skip((Convert.ToInt32(currentPageNumber) - 1) * Convert.ToInt32(pageSize)).Take(Convert.ToInt32(pageSize)))
                 {
                     WORKER item = new WORKER
                     {
@@ -164,35 +164,35 @@ namespace appBLL
 
         private bool IsDouble(object value)
         {
-            bool isNumeric = false;
+            bool isDouble = false;
 
             try
             {
                 Double s2 = Convert.ToDouble(value);
-                isNumeric = true;
+                isDouble = true;
             }
             catch
             {
             }
 
-            return isNumeric;
+            return isDouble;
         }
 
         private bool IsDecimal(object value)
         {
-            bool isNumeric = false;
+            bool isDecimal = false;
 
             try
             {
                 Decimal s2 = Convert.ToDecimal(value);
-                isNumeric = true;
+                isDecimal = true;
 
             }
             catch
             {
             }
 
-            return isNumeric;
+            return isDecimal;
         }
 
         /// <summary>
