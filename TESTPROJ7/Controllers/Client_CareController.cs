@@ -30,7 +30,7 @@ namespace TESTPROJ7.Controllers
         viewModel.CurrentPageNumber = 0;
         // The grid starts empty, with zero pages and rows and descending sort; rows only arrive
         // when the page posts to Client_CareSearch.
-        viewModel.SortAscendingDescending = ("DESC");
+        viewModel.SortAscendingDescending = "DESC";
         ViewData.Model = viewModel;
         return View("Client_CareGrid");
 
@@ -263,8 +263,8 @@ namespace TESTPROJ7.Controllers
 
         Response.AppendCookie(new HttpCookie("fileDownloadToken", viewModel.download_token_value));
 
-        var vuelist = datacontrol.Client_CareSearchPDF(viewModel, viewModel.CurrentPageNumber, viewModel.PageSize,
-              viewModel.SortBy, viewModel.SortAscendingDescending, out total_pages, out total_rows, out status, out message);
+        var pdfReport = datacontrol.Client_CareSearchPDF(viewModel, viewModel.CurrentPageNumber, viewModel.PageSize,
+              viewModel.SortBy, viewModel.SortAscendingDescending, out total_rows, out total_pages, out status, out message);
 
         String htmlText = "";
 
@@ -280,7 +280,7 @@ namespace TESTPROJ7.Controllers
 
         StringWriter sw = new StringWriter();
         sw.Write(htmlText);
-        sw.Write(vuelist);
+        sw.Write(pdfReport);
         sw.Write(htmlEnd);
 
         StringReader sr = new StringReader(sw.ToString());
@@ -366,8 +366,8 @@ namespace TESTPROJ7.Controllers
 
           // By close, the page number has already moved one past the last page. For example, 3
           // pages gives PageNumber 4, so the total shown is 3.
-          var x = writer.PageNumber - 1;
-          total.ShowText(Convert.ToString(x));
+          var pageCount = writer.PageNumber - 1;
+          total.ShowText(Convert.ToString(pageCount));
           total.EndText();
         }
 
@@ -375,10 +375,6 @@ namespace TESTPROJ7.Controllers
         {
 
           base.OnEndPage(writer, document);
-
-          float cellHeight = document.GetBottom(30);
-
-          // Write the page number
 
           // Read on each page end, so it is the server's local time when that page finishes.
           String date = DateTime.Now.ToString("dd MMMMM, yyyy");
@@ -390,7 +386,7 @@ namespace TESTPROJ7.Controllers
 
           // Width of "Page N of " at size 8, so the total can be placed 2 points after it on the
           // same baseline.
-          float textBase = helv.GetWidthPoint(text, 8);
+          float len = helv.GetWidthPoint(text, 8);
           Rectangle pageSize = document.PageSize;
           // Components run from 0 to 255, so 100,100,100 is a grey.
           cb.SetRGBColorFill(100, 100, 100); // Color of text
@@ -403,7 +399,7 @@ namespace TESTPROJ7.Controllers
 
           // The template's text origin is 0,0, so placing it at GetBottom(30) lines its digits up
           // with the "Page N of" text.
-          cb.AddTemplate(total, pageSize.GetLeft(40) + textBase + 2, pageSize.GetBottom(30));
+          cb.AddTemplate(total, pageSize.GetLeft(40) + len + 2, pageSize.GetBottom(30));
 
           cb.BeginText();
           cb.SetFontAndSize(helv, 8);

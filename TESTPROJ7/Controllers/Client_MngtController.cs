@@ -247,7 +247,7 @@ namespace TESTPROJ7.Controllers
             Response.AppendCookie(cookie);
 
 
-            string DisplayList = logic.Client_MngtSearchPDF(ViewModel, ViewModel.CurrentPageNumber, ViewModel.PageSize, ViewModel.SortBy, ViewModel.SortAscendingDescending, out TotalRows, out TotalPages, out ReturnStatus, out ReturnMessage);
+            string pdfReport = logic.Client_MngtSearchPDF(ViewModel, ViewModel.CurrentPageNumber, ViewModel.PageSize, ViewModel.SortBy, ViewModel.SortAscendingDescending, out TotalRows, out TotalPages, out ReturnStatus, out ReturnMessage);
 
             String MyHtml = "";
             MyHtml += "<HTML>";
@@ -262,7 +262,7 @@ namespace TESTPROJ7.Controllers
             StringWriter SW = new StringWriter();
 
             SW.Write(MyHtml);
-            SW.Write(DisplayList);
+            SW.Write(pdfReport);
             SW.Write(MyHtmlCloseTag);
             StringReader SR = new StringReader(SW.ToString());
 
@@ -270,8 +270,8 @@ namespace TESTPROJ7.Controllers
 
             iTextSharp.text.html.simpleparser.HTMLWorker ParseHTML = new iTextSharp.text.html.simpleparser.HTMLWorker(ThePDFDocument);
 
-            iTextSharp.text.pdf.PdfWriter WThePDFDocument = iTextSharp.text.pdf.PdfWriter.GetInstance(ThePDFDocument, Response.OutputStream);
-            WThePDFDocument.PageEvent = new PageEvents();
+            iTextSharp.text.pdf.PdfWriter PDFWriter = iTextSharp.text.pdf.PdfWriter.GetInstance(ThePDFDocument, Response.OutputStream);
+            PDFWriter.PageEvent = new PageEvents();
 
             ThePDFDocument.AddTitle("Cover Sheet");
             ThePDFDocument.AddSubject("Management Report");
@@ -351,7 +351,7 @@ namespace TESTPROJ7.Controllers
 
                 cb.BeginText();
                 cb.SetFontAndSize(helv, 8);
-                cb.ShowTextAligned(2, "Printed On " + DatePrinted, pageSize.GetRight(40), pageSize.GetBottom(30), 0);
+                cb.ShowTextAligned(PdfContentByte.ALIGN_RIGHT, "Printed On " + DatePrinted, pageSize.GetRight(40), pageSize.GetBottom(30), 0);
                 cb.EndText();
             }
 

@@ -60,7 +60,7 @@ namespace TESTPROJ7.Controllers
 
          List<appMODEL.Names> scripts = entityBLL.NamesSearch
              (
-             (appMODEL.Names)entityView, 
+             entityView, 
               entityView.CurrentPageNumber, 
               entityView.PageSize, 
               entityView.SortBy, 
@@ -163,7 +163,7 @@ namespace TESTPROJ7.Controllers
        // all the work is done in the model - its RECORDS all the way down
        List<string> NamesMessage;
            appMODEL.Names  entityAdd = entityBLL.AddNames 
-               (  (appMODEL.Names)entityView,
+               (  entityView,
                   out CurrentPageNumber,
                   out CurrentRowNumber,
                   out NamesMessage,
@@ -204,7 +204,7 @@ namespace TESTPROJ7.Controllers
        // all the work is done in the model - its RECORDS all the way down
        List<string>  NamesMessage;
            appMODEL.Names  entityUpdt = entityBLL.UpdateNames 
-               (  (appMODEL.Names)entityView,
+               (  entityView,
                   out CurrentPageNumber,
                   out CurrentRowNumber,
                   out ReturnStatus,
@@ -246,7 +246,7 @@ namespace TESTPROJ7.Controllers
        // all the work is done in the model - its RECORDS all the way down
        List<string>  NamesMessage;
            appMODEL.Names  entityDel = entityBLL.DelNames 
-               (  (appMODEL.Names)entityView,
+               (  entityView,
                   out CurrentPageNumber,
                   out CurrentRowNumber,
                   out ReturnStatus,
@@ -286,7 +286,7 @@ namespace TESTPROJ7.Controllers
 
        List<string>  NamesMessage;
            appMODEL.Names  entityDel = entityBLL.DelNamesALL
-               (  (appMODEL.Names)entityView,
+               (  entityView,
                   out CurrentPageNumber,
                   out CurrentRowNumber,
                   out ReturnStatus,
@@ -355,7 +355,7 @@ namespace TESTPROJ7.Controllers
 
       // call the search method to get the XLSX memory stream 
       MemoryStream XLSmemoryStream = entityBLL.NamesSearchXLS
-        (  (appMODEL.Names)entityView, 
+        (  entityView, 
            entityView.SortBy,  
            entityView.SortAscendingDescending,
            out ReturnStatus, 
@@ -389,7 +389,7 @@ namespace TESTPROJ7.Controllers
 
       Response.AppendCookie(new HttpCookie("fileDownloadToken", entityView.download_token_value));
       String pdfReport            = entityBLL.NamesSearchPDF
-        (  (appMODEL.Names)entityView, 
+        (  entityView, 
            entityView.CurrentPageNumber,
            entityView.PageSize,
            entityView.SortBy,  
@@ -518,7 +518,7 @@ namespace TESTPROJ7.Controllers
          // write the footer
          cb.BeginText();
          cb.SetFontAndSize(helv, 8);
-         cb.ShowTextAligned(2, "Printed On " + strPrintDate , pageSize.GetRight(40), pageSize.GetBottom(30), 0);
+         cb.ShowTextAligned(PdfContentByte.ALIGN_RIGHT, "Printed On " + strPrintDate , pageSize.GetRight(40), pageSize.GetBottom(30), 0);
          cb.EndText();
      }
     }

@@ -57,7 +57,7 @@ namespace TESTPROJ7.Controllers
 
          List<appMODEL.WORKER> scripts = entityBLL.WORKERSearch
              (
-             (appMODEL.WORKER)entityView, 
+             entityView, 
               entityView.CurrentPageNumber, 
               entityView.PageSize, 
               entityView.SortBy, 
